@@ -10,9 +10,9 @@ public class SoundsPlay : MonoBehaviour {
 		Sounds.Instance.playSound (nr);
 	}
 	public void playSoundQueue(int nr){
-		Sounds.Instance.playSoundPitched (nr);
+		Sounds.Instance.playSoundQueue (nr);
 	}
 	public void playSoundPitched(int nr){
-		Sounds.Instance.playSoundQueue (nr);
+		Sounds.Instance.playSoundPitched (nr);
 	}
 }
