@@ -173,8 +173,9 @@ public class Scene
 		Make("character", newChar.transform, typeof(Image)).GetComponent<Image>().sprite = Sprite("new_char");
 		end.gift = Make("giftOffer", refs.UIEnd.transform);
 		GameObject gift = Tap<Btn_gift>("gift", end.gift.transform, "getGift");
-		Add<SoundsPlay>(gift);
-		Animate(gift, "gift_activated", "showGems playSound=19");
+		Add<AudioSource>(gift).clip = sounds.nr19GiftSound;
+		Add<SoundsPlayLocal>(gift);
+		Animate(gift, "gift_activated", "playSound=0 showGems");
 		gift.GetComponent<Btn_gift>().gems = end.gems;
 		gift.GetComponent<Btn_gift>().gift = end.gift;
 
@@ -299,6 +300,7 @@ public class Scene
 		scrolling.fb = Sprite("fb");
 		scrolling.cubeDisabled = Texture(8, 8, new Color(0.2f, 0.2f, 0.2f));
 		scrolling.distance = 30;
+		scrolling.speed = 100;
 		scrolling.enabled = false;
 		ScrollerTransitions transitions = row.GetComponent<ScrollerTransitions>();
 		transitions.speed = 200;

@@ -10,23 +10,21 @@ namespace Heyzap
 		public static void Start(string publisherId, int options) { Console.WriteLine("Heyzap: start " + publisherId); }
 	}
 
-	class AdSlot
+	static class AdSlot
 	{
-		readonly string kind;
-		bool available;
-		public Action<string, string> listener = (state, tag) => { };
-		public AdSlot(string kind) { this.kind = kind; }
+		public static bool Fetch(string kind)
+		{
+			Console.WriteLine("Heyzap: fetch " + kind);
+			return true;
+		}
 
-		public void Fetch() { Console.WriteLine("Heyzap: fetch " + kind); available = true; }
-		public bool IsAvailable() { return available; }
-		public void Show(params string[] results)
+		public static void Show(string kind, bool available, Action<string, string> listener, params string[] results)
 		{
 			Console.WriteLine("Heyzap: show " + kind + (available ? "" : " (none available)"));
 			if (!available) {
 				listener("failed", "default");
 				return;
 			}
-			available = false;
 			listener("show", "default");
 			foreach (string state in results) listener(state, "default");
 			listener("hide", "default");
@@ -36,21 +34,33 @@ namespace Heyzap
 	public static class HZInterstitialAd
 	{
 		public delegate void AdDisplayListener(string state, string tag);
-		static readonly AdSlot slot = new AdSlot("interstitial");
-		public static void SetDisplayListener(AdDisplayListener listener) { slot.listener = (s, t) => listener(s, t); }
-		public static void Fetch() { slot.Fetch(); }
-		public static bool IsAvailable() { return slot.IsAvailable(); }
-		public static void Show() { slot.Show(); }
+		static AdDisplayListener listener = (state, tag) => { };
+		static bool available;
+		public static void SetDisplayListener(AdDisplayListener l) { listener = l; }
+		public static void Fetch() { available = AdSlot.Fetch("interstitial"); }
+		public static bool IsAvailable() { return available; }
+		public static void Show()
+		{
+			bool had = available;
+			available = false;
+			AdSlot.Show("interstitial", had, (s, t) => listener(s, t));
+		}
 	}
 
 	public static class HZIncentivizedAd
 	{
 		public delegate void AdDisplayListener(string state, string tag);
-		static readonly AdSlot slot = new AdSlot("rewarded ad");
-		public static void SetDisplayListener(AdDisplayListener listener) { slot.listener = (s, t) => listener(s, t); }
-		public static void Fetch() { slot.Fetch(); }
-		public static bool IsAvailable() { return slot.IsAvailable(); }
-		public static void Show() { slot.Show("incentivized_result_complete"); }
+		static AdDisplayListener listener = (state, tag) => { };
+		static bool available;
+		public static void SetDisplayListener(AdDisplayListener l) { listener = l; }
+		public static void Fetch() { available = AdSlot.Fetch("rewarded ad"); }
+		public static bool IsAvailable() { return available; }
+		public static void Show()
+		{
+			bool had = available;
+			available = false;
+			AdSlot.Show("rewarded ad", had, (s, t) => listener(s, t), "incentivized_result_complete");
+		}
 	}
 
 	public class HZBannerShowOptions
