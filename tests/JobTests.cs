@@ -95,12 +95,15 @@ public class JobTests : GameTest
 	[Fact]
 	public void A_gem_is_saved_counted_and_sounded()
 	{
+		Prefs("gems", 4);
+		Launch();
+		Assert.Equal("4", refs.UIGems.GetComponentInChildren<Text>().text);
 		Run("tap play");
 		Vector3 at = map.lines[11].transform.GetChild(1).position;
 		UnityEngine.Object.Instantiate(map.gem, at, Quaternion.identity);
 		string log = Run("left");
-		Assert.Equal(1, PlayerPrefs.GetInt("gems"));
-		Assert.Equal("1", refs.UIGems.GetComponentInChildren<Text>().text);
+		Assert.Equal(5, PlayerPrefs.GetInt("gems"));
+		Assert.Equal("5", refs.UIGems.GetComponentInChildren<Text>().text);
 		Assert.Contains("nr6GemCollect", log);
 		Assert.Equal(1f, Sounds.Instance.GetComponents<AudioSource>()[6].pitch, 0.1f);
 	}
