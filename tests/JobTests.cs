@@ -89,7 +89,6 @@ public class JobTests : GameTest
 		Assert.True(refs.UIEnd.activeSelf && refs.UIButtons.activeSelf);
 		Assert.Equal("2", refs.UIButtons.transform.Find("score").GetComponent<Text>().text);
 		Assert.Equal("2", refs.UIButtons.transform.Find("best").GetComponent<Text>().text);
-		Assert.Equal(1, new[] { end.logo, end.gems, end.reward, end.new_char, end.gift }.Count(o => o.activeSelf));
 	}
 
 	[Fact]
@@ -204,16 +203,14 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void End_screen_offers_one_thing_with_idle_and_one_pulse()
+	public void End_screen_offers_one_thing_with_one_pulse_a_showing()
 	{
 		string log = PlayAndFall();
 		Assert.True(end.reward.activeSelf);
 		Assert.Single(log.Split('\n'), l => l.Contains("nr8UIEndButtonsPulse"));
-		Prefs("gems", 150);
-		Launch();
-		PlayAndFall();
-		Assert.True(end.new_char.activeSelf);
-		Assert.False(end.reward.activeSelf);
+		log = Run("tap tutorial", "tap tutorialClose", "wait 1");
+		Assert.Single(log.Split('\n'), l => l.Contains("nr8UIEndButtonsPulse"));
+		Assert.Equal(1, new[] { end.logo, end.gems, end.reward, end.new_char, end.gift }.Count(o => o.activeSelf));
 	}
 
 	[Fact]

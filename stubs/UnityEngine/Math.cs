@@ -68,6 +68,7 @@ namespace UnityEngine
 					ey = (float)Math.Atan2(m02, m22);
 					ez = (float)Math.Atan2(m10, m11);
 				} else {
+					ex = (float)Math.PI / 2 * Math.Sign(-m12);
 					ey = (float)Math.Atan2(-m20, m00);
 					ez = 0;
 				}
