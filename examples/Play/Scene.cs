@@ -47,16 +47,14 @@ public class Scene
 
 	static Material Material(Texture texture) { return new Material { mainTexture = texture }; }
 
-	static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
-
-	static Animator Animate(GameObject go, params object[] clips)
+	// An animator with the clips whose ends send events: a state, then its events ("method=argument").
+	static void Animate(GameObject go, params string[] clips)
 	{
-		Animator animator = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
+		Animator animator = go.AddComponent<Animator>();
 		for (int i = 0; i < clips.Length; i += 2) {
-			animator.AddClip((string)clips[i], 0.5f, ((string)clips[i + 1]).Split(' ', StringSplitOptions.RemoveEmptyEntries)
+			animator.AddClip(clips[i], 0.5f, clips[i + 1].Split(' ', StringSplitOptions.RemoveEmptyEntries)
 				.Select(e => e.Contains('=') ? new AnimationEvent(e.Split('=')[0], int.Parse(e.Split('=')[1])) : new AnimationEvent(e)).ToArray());
 		}
-		return animator;
 	}
 
 	// A button whose click calls the named method of its handler script.
@@ -104,10 +102,9 @@ public class Scene
 
 		// Sounds: 27 sources, silent clips named after the sounds.
 		GameObject soundsObject = Make("Sounds", null);
-		for (int i = 0; i < 27; i++) Add<AudioSource>(soundsObject);
-		Sounds sounds = Add<Sounds>(soundsObject);
+		for (int i = 0; i < 27; i++) soundsObject.AddComponent<AudioSource>();
+		Sounds sounds = soundsObject.AddComponent<Sounds>();
 		foreach (var field in typeof(Sounds).GetFields().Where(f => f.FieldType == typeof(AudioClip))) field.SetValue(sounds, Clip(field.Name, 0.3f));
-		soundsObject.GetComponents<AudioSource>()[17].clip = sounds.nr17CubeJumpChange;
 		sounds.snapPitchChange = 0.05f;
 		sounds.currentSnapPitch = 1f;
 
@@ -143,18 +140,18 @@ public class Scene
 		Make("score", ui, typeof(Text), typeof(ScoreUpdate1));
 		Make("best", ui, typeof(Text), typeof(BestScoreUpdate));
 		GameObject share = Tap<Btn_share>("share", ui, "reset");
-		Add<ShareTexture>(share);
+		share.AddComponent<ShareTexture>();
 		Make("picture", share.transform, typeof(RawImage));
 		Make("reward", share.transform, typeof(Text), typeof(ShareRewardTextUpdate));
 
 		refs.UIGems = Make("UIGems", canvas, typeof(GemsUpdate));
-		Animate(refs.UIGems, "ui_gems_add", "", "ui_gems_notenough", "");
+		Animate(refs.UIGems);
 		Make("count", refs.UIGems.transform, typeof(Text));
 		refs.UILogo = Make("UILogo", canvas, typeof(Image), typeof(Disable));
 		Animate(refs.UILogo, "ui_logo_disappear", "disable");
 
 		refs.UIEnd = Make("UIEnd", canvas, typeof(UIEndButtonsIdle), typeof(Disable), typeof(EnableButtons));
-		Animate(refs.UIEnd, "ui_end_appear", "playPulseSound=8 playIdle", "ui_end_disappear", "disable", "ui_end_idle", "", "ui_end_stop", "");
+		Animate(refs.UIEnd, "ui_end_appear", "playPulseSound=8 playIdle", "ui_end_disappear", "disable");
 		refs.UIEnd.SetActive(false);
 		UIEndButtonsIdle end = refs.UIEnd.GetComponent<UIEndButtonsIdle>();
 		end.logo = Make("logo", refs.UIEnd.transform, typeof(Image));
@@ -167,14 +164,14 @@ public class Scene
 		Make("amount", Tap<Btn_reward>("reward", end.reward.transform, "showReward").transform, typeof(Text), typeof(RewardTextUpdate));
 		end.new_char = Make("newCharOffer", refs.UIEnd.transform);
 		GameObject newChar = Tap<Btn_newchar_end>("newChar", end.new_char.transform, "newChar");
-		Add<NewCharImageChange>(newChar);
+		newChar.AddComponent<NewCharImageChange>();
 		Animate(newChar, "new_char_activated", "unlockHero jumpCube");
 		Make("label", newChar.transform, typeof(Text));
 		Make("character", newChar.transform, typeof(Image)).GetComponent<Image>().sprite = Sprite("new_char");
 		end.gift = Make("giftOffer", refs.UIEnd.transform);
 		GameObject gift = Tap<Btn_gift>("gift", end.gift.transform, "getGift");
-		Add<AudioSource>(gift).clip = sounds.nr19GiftSound;
-		Add<SoundsPlayLocal>(gift);
+		gift.AddComponent<AudioSource>().clip = sounds.nr19GiftSound;
+		gift.AddComponent<SoundsPlayLocal>();
 		Animate(gift, "gift_activated", "playSound=0 showGems");
 		gift.GetComponent<Btn_gift>().gems = end.gems;
 		gift.GetComponent<Btn_gift>().gift = end.gift;
@@ -211,7 +208,7 @@ public class Scene
 		cubeObject.GetComponent<BoxCollider>().size = new Vector3(8, 10, 8);
 		Make("targetpoint", cubeObject.transform);
 		GameObject animated = Make("animated", Make("holder", cubeObject.transform).transform, typeof(GameOver), typeof(SoundsPlay));
-		Animate(animated, "cube_pulse", "", "cube_jump", "changeCube playSound=16", "gameOverSmash", "gameOver", "gameOverSpikes", "gameOver");
+		Animate(animated, "cube_jump", "changeCube playSound=16", "gameOverSmash", "gameOver", "gameOverSpikes", "gameOver");
 		Mesh("mesh", animated.transform, Material(standard[0]));
 		CubeControl cube = cubeObject.GetComponent<CubeControl>();
 		cube.standardTextures = standard;
@@ -234,17 +231,17 @@ public class Scene
 		var tiles = new List<GameObject> { Template("tile", "Untagged", tileMaterial), Template("tile2", "Untagged", tileMaterial) };
 		GameObject moving = Template("movingSpikes", "MovingSpikes", tileMaterial);
 		GameObject movingSpikes = Mesh("spikes", moving.transform, tileMaterial);
-		Add<RandomAnimationStart>(movingSpikes);
-		Animate(movingSpikes, "moving_spikes_anim", "");
+		movingSpikes.AddComponent<RandomAnimationStart>();
+		Animate(movingSpikes);
 		Box("moving_spikes_b", movingSpikes.transform, new Vector3(8, 2, 8));
 		GameObject smashing = Template("smashingSpikes", "SmashingSpikes", tileMaterial);
 		Mesh("base", smashing.transform, tileMaterial);
 		GameObject spike = Mesh("spike", smashing.transform, tileMaterial);
-		SmashingFall spikeFall = Add<SmashingFall>(spike);
+		SmashingFall spikeFall = spike.AddComponent<SmashingFall>();
 		spikeFall.accelerator = 1.05f;
 		spikeFall.enabled = false;
-		Add<RandomAnimationStart1>(spike);
-		Animate(spike, "smashing_spikes_anim", "");
+		spike.AddComponent<RandomAnimationStart1>();
+		Animate(spike);
 		Box("smashing_spikes_b", spike.transform, new Vector3(8, 2, 8));
 		GameObject empty = Template("tileEmpty", "TileEmpty", null);
 		empty.AddComponent<BoxCollider>().size = new Vector3(8, 2, 8);
@@ -252,8 +249,8 @@ public class Scene
 		GameObject gem = Template("gem", "Untagged", null);
 		Box("gem", gem.transform, new Vector3(4, 4, 4)).tag = "Gem";
 		GameObject wall = Template("wall", "Untagged", tileMaterial), wall2 = Template("wall2", "Untagged", tileMaterial);
-		Add<WallType>(wall);
-		Add<WallType>(wall2);
+		wall.AddComponent<WallType>();
+		wall2.AddComponent<WallType>();
 		MapGenerator map = Make("Map", null, typeof(MapGenerator)).GetComponent<MapGenerator>();
 		map.tiles = tiles;
 		map.wall = wall;
@@ -288,7 +285,7 @@ public class Scene
 		GameObject row = Make("row", refs.charSelect.transform, typeof(StandardCubeBlink), typeof(Scrolling), typeof(ScrollerTransitions));
 		for (int i = 0; i < characters; i++) {
 			GameObject slotMesh = Mesh("mesh", Make("slot" + i, row.transform).transform, Material(individual[i]));
-			Add<ReturnScrolling>(slotMesh);
+			slotMesh.AddComponent<ReturnScrolling>();
 			Animate(slotMesh, "unlockJump1", "returnScrolling");
 			if (i == 1) Make("facebook", slotMesh.transform.parent, typeof(Image));
 		}
