@@ -15,7 +15,7 @@ public class RuleTests : GameTest
 		map.emptyPosibility = empty;
 		map.AddLine(cube.cubePos);
 		Transform line = map.lines.Last().transform;
-		return Enumerable.Range(0, line.childCount).Select(i => line.GetChild(i).tag).ToArray();
+		return Enumerable.Range(0, line.childCount).Select(i => line.GetChild(i).gameObject.tag).ToArray();
 	}
 
 	[Fact]

@@ -10,8 +10,8 @@ namespace UnityEngine
 	public class AndroidJavaObject
 	{
 		// How the object came to be (a class name, a static field or a call) and what it was told.
-		public readonly string origin;
-		public readonly List<string> calls = new List<string>();
+		readonly string origin;
+		readonly List<string> calls = new List<string>();
 
 		public AndroidJavaObject(string className, params object[] args) { origin = className + Describe(args); }
 
@@ -48,7 +48,7 @@ namespace UnityEngine
 
 	public class AndroidJavaProxy
 	{
-		public readonly string javaInterface;
+		readonly string javaInterface;
 		public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
 
 		// Java calls the proxy's method of that name.

@@ -103,7 +103,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TextureFormat { ARGB32, RGBA32 }
+	public enum TextureFormat { ARGB32 }
 
 	public class Texture : Object
 	{
