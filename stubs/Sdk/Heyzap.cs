@@ -18,10 +18,13 @@ namespace Heyzap
 			return true;
 		}
 
-		public static void Show(string kind, bool available, Action<string, string> listener, params string[] results)
+		// Uses the ad up before the listener hears of it, so that the listener may fetch the next.
+		public static void Show(string kind, ref bool available, Action<string, string> listener, params string[] results)
 		{
-			Console.WriteLine("Heyzap: show " + kind + (available ? "" : " (none available)"));
-			if (!available) {
+			bool had = available;
+			available = false;
+			Console.WriteLine("Heyzap: show " + kind + (had ? "" : " (none available)"));
+			if (!had) {
 				listener("failed", "default");
 				return;
 			}
@@ -39,12 +42,7 @@ namespace Heyzap
 		public static void SetDisplayListener(AdDisplayListener l) { listener = l; }
 		public static void Fetch() { available = AdSlot.Fetch("interstitial"); }
 		public static bool IsAvailable() { return available; }
-		public static void Show()
-		{
-			bool had = available;
-			available = false;
-			AdSlot.Show("interstitial", had, (s, t) => listener(s, t));
-		}
+		public static void Show() { AdSlot.Show("interstitial", ref available, (s, t) => listener(s, t)); }
 	}
 
 	public static class HZIncentivizedAd
@@ -55,12 +53,7 @@ namespace Heyzap
 		public static void SetDisplayListener(AdDisplayListener l) { listener = l; }
 		public static void Fetch() { available = AdSlot.Fetch("rewarded ad"); }
 		public static bool IsAvailable() { return available; }
-		public static void Show()
-		{
-			bool had = available;
-			available = false;
-			AdSlot.Show("rewarded ad", had, (s, t) => listener(s, t), "incentivized_result_complete");
-		}
+		public static void Show() { AdSlot.Show("rewarded ad", ref available, (s, t) => listener(s, t), "incentivized_result_complete"); }
 	}
 
 	public class HZBannerShowOptions
