@@ -47,6 +47,7 @@ public class Btn_gift : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 		}
 		PlayerPrefs.Save ();
 		gift.SetActive (false);
+		Refs.Instance.enableButtons (Refs.Instance.UIButtons);
 	}
 
 	public void OnPointerDown(PointerEventData eventData)

@@ -245,6 +245,9 @@ public class JobTests : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("sG"));
 		Assert.Equal(0, PlayerPrefs.GetInt("gStep"));
 		Assert.False(end.gift.activeSelf);
+		Assert.True(Tappable("play"));
+		Run("tap play");
+		Assert.True(cube.enabled);
 	}
 
 	[Fact]
