@@ -23,19 +23,19 @@ public class AdsManager : MonoBehaviour {
 	public static int skaitliukas;
 	/// <summary>
 	/// Sets timeScale to 0 while the interstitial shows, and back to 1 on hide or failure so play
-	/// does not stay frozen.
+	/// does not stay frozen, unless the pause menu is open.
 	/// </summary>
 	HZInterstitialAd.AdDisplayListener listener = new HZInterstitialAd.AdDisplayListener ((adState, adTag) => {	
 		if (adState.Equals ("show")) {
 			Time.timeScale=0;
 		}
 		if (adState.Equals ("hide")) {
-			Time.timeScale=1;
+			Time.timeScale=Refs.paused?0:1;
 		}
 		if (adState.Equals ("click")) {
 		}
 		if (adState.Equals ("failed")) {
-			Time.timeScale=1;
+			Time.timeScale=Refs.paused?0:1;
 		}
 		if (adState.Equals ("available")) {
 		}
@@ -60,7 +60,7 @@ public class AdsManager : MonoBehaviour {
 			Time.timeScale=1;
 			Refs.Instance.enableButtons(Refs.Instance.UIEnd);
 			Refs.Instance.enableButtons(Refs.Instance.UIButtons);
-			if(!HZInterstitialAd.IsAvailable()){
+			if(!HZIncentivizedAd.IsAvailable()){
 				HZIncentivizedAd.Fetch();
 			}
 		}
@@ -74,7 +74,7 @@ public class AdsManager : MonoBehaviour {
 		if (adState.Equals("available")){ }
 		if (adState.Equals("fetch_failed")){ }
 		if (adState.Equals("incentivized_result_complete")){
-			if(!HZInterstitialAd.IsAvailable()){
+			if(!HZIncentivizedAd.IsAvailable()){
 				HZIncentivizedAd.Fetch();
 			}
 			// Adds Refs.reward to the saved total and saves at once, then shows the amount paid;
@@ -85,7 +85,7 @@ public class AdsManager : MonoBehaviour {
 			Refs.Instance.UIEnd.GetComponent<UIEndButtonsIdle>().gems.GetComponentInChildren<UnityEngine.UI.Text>().text = string.Empty+Refs.reward;
 		}
 		if (adState.Equals("incentivized_result_incomplete")){
-			if(!HZInterstitialAd.IsAvailable()){
+			if(!HZIncentivizedAd.IsAvailable()){
 				HZIncentivizedAd.Fetch();
 			}
 			Time.timeScale=1;

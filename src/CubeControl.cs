@@ -827,7 +827,7 @@ public class CubeControl : MonoBehaviour
 		Refs.Instance.cameraSmall.GetComponent<Camera> ().enabled = true;
 		Refs.Instance.cameraSmall.GetComponent<Camera> ().Render ();
 
-		Refs.Instance.cameraBig.transform.position = new Vector3 (Camera.main.transform.position.x - 33.7f + 10f, 98f, Camera.main.transform.position.x - 33.7f + 10f);
+		Refs.Instance.cameraBig.transform.position = new Vector3 (Camera.main.transform.position.x - 33.7f + 10f, 98f, Camera.main.transform.position.z - 33.7f + 10f);
 		Refs.Instance.cameraBig.GetComponent<Camera> ().enabled = true;
 		Refs.Instance.cameraBig.GetComponent<Camera> ().Render ();
 
@@ -854,7 +854,7 @@ public class CubeControl : MonoBehaviour
 			for(int x=0; x<logo_share.width; x++)
 			{
 				Color alpha = (logo_share.GetPixel(x, y) * logo_share.GetPixel(x, y).a);
-				Color background = (bigTex.GetPixel(x, y) * (1-alpha.a));
+				Color background = (bigTex.GetPixel(x + 202, y + 483) * (1-alpha.a));
 				bigTex.SetPixel(x + 202, y + 483, background + alpha);
 			}
 		}
@@ -876,9 +876,9 @@ public class CubeControl : MonoBehaviour
 		{
 			int cut = int.Parse(temp[i].ToString())*54;
 			int cut2 = cut + 54;
-			for(int y=0; y<=numbers.height; y++)
+			for(int y=0; y<numbers.height; y++)
 			{
-				for(int x=cut; x<=cut2; x++)
+				for(int x=cut; x<cut2; x++)
 				{
 					Color alpha = (numbers.GetPixel(x, y) * numbers.GetPixel(x, y).a);
 					Color background = (bigTex.GetPixel(helper + x - cut, y + 32) * (1-alpha.a));

@@ -14,7 +14,7 @@ public class SmashingFall : MonoBehaviour {
 	private float timer;
 
 	void Start () {
-		if (transform.position.x < -CubeControl.Instance.transform.position.x - 10) {
+		if (transform.position.x < CubeControl.Instance.transform.position.x - 10) {
 			startTime = Mathf.Max (0,10 - Mathf.Abs (((CubeControl.Instance.transform.position.x) - transform.position.x) / 10));
 		} else {
 			startTime = Mathf.Max (0,10 - Mathf.Abs (((CubeControl.Instance.transform.position.z) - transform.position.z) / 10));

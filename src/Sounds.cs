@@ -71,6 +71,7 @@ public class Sounds : MonoBehaviour {
 		audios [14].clip = nr14Pause;
 		audios [15].clip = nr15Unpause;
 		audios [16].clip = nr16CubeJumpBegin;
+		audios [17].clip = nr17CubeJumpChange;
 		audios [18].clip = nr18MenuSwoosh;
 		audios [19].clip = nr19GiftSound;
 		audios [20].clip = nr20AddGemsInBtn;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using AudienceNetwork;
 using UnityEngine;
@@ -123,6 +124,12 @@ public class JobTests : GameTest
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(refs.UIPause.activeSelf);
 		Assert.False(Sounds.Instance.GetComponents<AudioSource>()[0].isPlaying);
+		// The interstitial that the pause showed closes, or fails, while the pause menu is open.
+		Heyzap.HZInterstitialAd.Fetch();
+		Heyzap.HZInterstitialAd.Show();
+		Assert.Equal(0, Time.timeScale);
+		Heyzap.HZInterstitialAd.Show();
+		Assert.Equal(0, Time.timeScale);
 		Run("wait 1");
 		Assert.Equal(0, Refs.score);
 		log = Run("tap resume");
@@ -162,7 +169,12 @@ public class JobTests : GameTest
 	public void Share_after_a_game_sends_the_picture_and_pays_a_new_best()
 	{
 		PlayAndFall();
+		// The big camera's picture is dark where the score banner goes, plain where the logo goes.
+		Color[] picture = (Color[])Private(refs.cameraBig.GetComponent<Camera>().targetTexture, "pixels");
+		Array.Fill(picture, new Color(0, 0, 0), 0, 600 * 100);
+		Color sky = picture[483 * 600 + 202];
 		string log = Run("tap share", "wait 1");
+		Assert.Equal(sky.r * 0.36f + 0.8f, ((Texture2D)Private(cube, "bigTex")).GetPixel(202, 483).r, 3);
 		Assert.Contains("I just scored 2! Can you beat it? https://play.google.com/store/apps/details?id=com.telbetor.adventurecube", log);
 		string png = Path.Combine(folderPath, "AdventureCube.png");
 		Assert.Contains("EXTRA_STREAM\", android.net.Uri.parse(\"file://" + png, log);
@@ -188,10 +200,9 @@ public class JobTests : GameTest
 	[Fact]
 	public void Rewarded_ad_pays_the_reward_and_fetches_the_next()
 	{
-		Prefs("ads", 1);
-		Launch();
 		PlayAndFall();
 		Assert.True(end.reward.activeSelf);
+		Assert.True(Heyzap.HZInterstitialAd.IsAvailable());
 		string log = Run("tap reward");
 		Assert.Contains("Heyzap: show rewarded ad", log);
 		Assert.Equal(Refs.reward, PlayerPrefs.GetInt("gems"));
@@ -235,6 +246,8 @@ public class JobTests : GameTest
 		PlayAndFall();
 		Run("tap reward");
 		Assert.Equal(1, PlayerPrefs.GetInt("sG"));
+		// The ad network had no rewarded ad to fill the fetch after that one with.
+		typeof(Heyzap.HZIncentivizedAd).GetField("available", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		PlayAndFall();
 		Assert.True(end.gift.activeSelf);
 		int gems = PlayerPrefs.GetInt("gems");
@@ -403,6 +416,8 @@ public class JobTests : GameTest
 		Assert.Equal(1, Count(Log, "nr4NoMove pitch 1.00"));
 		play.playSound(4);
 		Assert.Equal(2, Count(Log, "nr4NoMove pitch 1.00"));
+		play.playSound(17);
+		Assert.Contains("nr17CubeJumpChange", Log);
 		play.playSoundPitched(7);
 		play.playSoundPitched(7);
 		Assert.Equal(2, Count(Log, "nr7GemsAdd"));
