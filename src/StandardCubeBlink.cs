@@ -12,10 +12,10 @@ public class StandardCubeBlink : MonoBehaviour {
 	public Texture cubeDisabled;
 	private float timer;
 	private int skaitliukas;
-	private MeshRenderer childZeroMainTexture;
+	private MeshRenderer cubeRenderer;
 
 	void Start () {
-		childZeroMainTexture = transform.GetChild (0).GetChild (0).transform.GetComponent<MeshRenderer> ();
+		cubeRenderer = transform.GetChild (0).GetChild (0).transform.GetComponent<MeshRenderer> ();
 	}
 
 	void Update () {
@@ -25,7 +25,7 @@ public class StandardCubeBlink : MonoBehaviour {
 			skaitliukas += 1;
 			if (skaitliukas >= CubeControl.Instance.standardTextures.Count)
 				skaitliukas = 0;
-			childZeroMainTexture.sharedMaterial.mainTexture = CubeControl.Instance.standardTextures [skaitliukas];
+			cubeRenderer.sharedMaterial.mainTexture = CubeControl.Instance.standardTextures [skaitliukas];
 		}
 	}
 }
