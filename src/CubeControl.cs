@@ -582,7 +582,7 @@ public class CubeControl : MonoBehaviour
 					pos.y=startY;
 					
 					if(fall == false)
-						transform.position = new Vector3(cubePos.x*10, 5f, cubePos.y*10); // sulyginam pozicija
+						transform.position = new Vector3(cubePos.x*10, startY, cubePos.y*10); // sulyginam pozicija
 
 					
 					Vector3 temp = transform.eulerAngles;
@@ -676,7 +676,7 @@ public class CubeControl : MonoBehaviour
 					pos.y=startY;
 					
 					if(fall == false)
-						transform.position = new Vector3(cubePos.x*10, 5f, cubePos.y*10); // sulyginam pozicija
+						transform.position = new Vector3(cubePos.x*10, startY, cubePos.y*10); // sulyginam pozicija
 					
 					
 					Vector3 temp = transform.eulerAngles;
@@ -869,24 +869,24 @@ public class CubeControl : MonoBehaviour
 			}
 		}
 
-		string temp = Refs.score.ToString ();
-		int helper = 300 - temp.Length * 54 / 2;
+		string stringScore = Refs.score.ToString ();
+		int digitX = 300 - stringScore.Length * 54 / 2;
 		
-		for(int i = 0; i < temp.Length; i++)
+		for(int i = 0; i < stringScore.Length; i++)
 		{
-			int cut = int.Parse(temp[i].ToString())*54;
+			int cut = int.Parse(stringScore[i].ToString())*54;
 			int cut2 = cut + 54;
 			for(int y=0; y<numbers.height; y++)
 			{
 				for(int x=cut; x<cut2; x++)
 				{
 					Color alpha = (numbers.GetPixel(x, y) * numbers.GetPixel(x, y).a);
-					Color background = (bigTex.GetPixel(helper + x - cut, y + 32) * (1-alpha.a));
-					bigTex.SetPixel(helper + (x - cut), y + 32, background + alpha);
+					Color background = (bigTex.GetPixel(digitX + x - cut, y + 32) * (1-alpha.a));
+					bigTex.SetPixel(digitX + (x - cut), y + 32, background + alpha);
 				}
 			}
 			
-			helper=helper+54;
+			digitX=digitX+54;
 		}
 
 
