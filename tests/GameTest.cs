@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
+		Environment.SetEnvironmentVariable("HEYZAP_NO_FILL", null);
 		Console.SetOut(log);
 		Launch();
 	}

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using AudienceNetwork;
 using UnityEngine;
@@ -243,11 +242,8 @@ public class JobTests : GameTest
 	public void Gift_is_offered_at_its_step_and_pays()
 	{
 		Prefs("gStep", 5);
-		PlayAndFall();
-		Run("tap reward");
-		Assert.Equal(1, PlayerPrefs.GetInt("sG"));
-		// The ad network had no rewarded ad to fill the fetch after that one with.
-		typeof(Heyzap.HZIncentivizedAd).GetField("available", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		Environment.SetEnvironmentVariable("HEYZAP_NO_FILL", "1");
+		Launch();
 		PlayAndFall();
 		Assert.True(end.gift.activeSelf);
 		int gems = PlayerPrefs.GetInt("gems");

@@ -1,4 +1,5 @@
-// Stand-in for the Heyzap ad SDK: it prints what it is asked. Fetch makes an ad available; Show of an
+// Stand-in for the Heyzap ad SDK: it prints what it is asked. Fetch makes an ad available, unless the
+// environment variable HEYZAP_NO_FILL is set: then, as a real network's may, it finds none. Show of an
 // available ad tells the listener "show", then for the rewarded ad "incentivized_result_complete",
 // then "hide", and uses the ad up; Show with none tells it "failed".
 using System;
@@ -14,8 +15,9 @@ namespace Heyzap
 	{
 		public static bool Fetch(string kind)
 		{
-			Console.WriteLine("Heyzap: fetch " + kind);
-			return true;
+			bool fill = string.IsNullOrEmpty(Environment.GetEnvironmentVariable("HEYZAP_NO_FILL"));
+			Console.WriteLine("Heyzap: fetch " + kind + (fill ? "" : " (no fill)"));
+			return fill;
 		}
 
 		// Uses the ad up before the listener hears of it, so that the listener may fetch the next.
